@@ -1,0 +1,4 @@
+namespace DevExpress.Dialogs.Core.Behaviors {
+    public interface IFilter<T> {
+    }
+}

@@ -1,0 +1,28 @@
+using DevExpress.Dialogs.Core.Base;
+using DevExpress.Dialogs.Core.Base.Helpers;
+using DevExpress.Dialogs.Core.Search;
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using Xunit;
+
+namespace DevExpress.Dialogs.Core.Tests {
+    public class SearchEngineTests {
+        readonly string folderPath = Path.Combine(Path.GetTempPath(), "scope");
+
+        [Fact]
+        public void SearchReturnsTheResultsFolderOfTheScopeAndQuery() {
+            using(var engine = new SearchEngine()) {
+                var results = engine.Search(DialogsShellHelper.CreateShellFolder(NativeMethods.Shell.ILCreateFromPath(folderPath), IntPtr.Zero), "report 2024");
+                Assert.Equal("search-ms:query=System.Generic.String:report System.Generic.Integer:2024&crumb=location:" + folderPath, Marshal.PtrToStringUni(results.AbsolutePidl));
+            }
+        }
+
+        [Fact]
+        public void EmptyTextGivesNoFolder() {
+            using(var engine = new SearchEngine()) {
+                Assert.Null(engine.Search(DialogsShellHelper.CreateShellFolder(NativeMethods.Shell.ILCreateFromPath(folderPath), IntPtr.Zero), ""));
+            }
+        }
+    }
+}
