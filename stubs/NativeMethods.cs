@@ -63,7 +63,10 @@ namespace DevExpress.Dialogs.Core.Base {
             }
 
             public static IntPtr ILCreateFromPath(string path) {
-                return Marshal.StringToCoTaskMemUni(Path.GetFullPath(path));
+                var fullPath = Path.GetFullPath(path);
+                if(fullPath != Path.GetPathRoot(fullPath))
+                    fullPath = fullPath.TrimEnd(Path.DirectorySeparatorChar);
+                return Marshal.StringToCoTaskMemUni(fullPath);
             }
 
             public static bool ILIsEqual(IntPtr pidl1, IntPtr pidl2) {
