@@ -6,7 +6,6 @@ using DevExpress.Dialogs.Core.Search;
 using DevExpress.Dialogs.Core.View.Behaviors;
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace DevExpress.Dialogs.Core.Example {
     class Program {
@@ -41,7 +40,9 @@ namespace DevExpress.Dialogs.Core.Example {
 
                 using(var engine = new SearchEngine()) {
                     var results = engine.Search(folder, args[2]);
-                    Console.WriteLine(results == null ? "No search results folder" : "Search results: " + Marshal.PtrToStringUni(results.AbsolutePidl));
+                    string resultsName = null;
+                    if(results != null) NativeMethods.Shell.SHGetNameFromIDList(results.AbsolutePidl, SIGDN.DESKTOPABSOLUTEPARSING, out resultsName);
+                    Console.WriteLine(results == null ? "No search results folder" : "Search results: " + resultsName);
                 }
             }
         }

@@ -69,6 +69,11 @@ namespace DevExpress.Dialogs.Core.Base {
                 return Marshal.StringToCoTaskMemUni(fullPath);
             }
 
+            public static int SHGetNameFromIDList(IntPtr pidl, SIGDN sigdnName, out string name) {
+                name = ParsingName(pidl);
+                return name == null ? HResults.E_FAIL : HResults.S_OK;
+            }
+
             public static bool ILIsEqual(IntPtr pidl1, IntPtr pidl2) {
                 return ParsingName(pidl1) == ParsingName(pidl2);
             }

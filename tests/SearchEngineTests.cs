@@ -1,5 +1,6 @@
 using DevExpress.Dialogs.Core.Base;
 using DevExpress.Dialogs.Core.Base.Helpers;
+using DevExpress.Dialogs.Core.Base.Structures;
 using DevExpress.Dialogs.Core.Search;
 using System;
 using System.IO;
@@ -16,6 +17,12 @@ namespace DevExpress.Dialogs.Core.Tests {
                 var results = engine.Search(DialogsShellHelper.CreateShellFolder(NativeMethods.Shell.ILCreateFromPath(folderPath), IntPtr.Zero), "report 2024");
                 Assert.Equal("search-ms:query=System.Generic.String:report System.Generic.Integer:2024&crumb=location:" + folderPath, Marshal.PtrToStringUni(results.AbsolutePidl));
             }
+        }
+
+        [Fact]
+        public void TheDefaultPropertyVariantHasTheNativeLayout() {
+            Assert.Equal(8, Marshal.OffsetOf<PROPVARIANT>("pwszVal").ToInt32());
+            Assert.Equal(8 + 2 * IntPtr.Size, Marshal.SizeOf<PROPVARIANT>());
         }
 
         [Fact]

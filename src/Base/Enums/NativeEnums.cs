@@ -21,6 +21,10 @@ namespace DevExpress.Dialogs.Core.Base.Enums {
         VT_LPWSTR = 31
     }
 
+    internal enum SIGDN : uint {
+        DESKTOPABSOLUTEPARSING = 0x80028000
+    }
+
     internal enum STRUCTURED_QUERY_MULTIOPTION {
         SQMO_DEFAULT_PROPERTY = 1
     }

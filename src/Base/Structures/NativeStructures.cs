@@ -18,7 +18,11 @@ namespace DevExpress.Dialogs.Core.Base.Structures {
     [StructLayout(LayoutKind.Sequential)]
     internal struct PROPVARIANT {
         public VARENUM vt;
+        public ushort wReserved1;
+        public ushort wReserved2;
+        public ushort wReserved3;
         public IntPtr pwszVal;
+        public IntPtr padding; // the rest of the value union (a BLOB is a count and a pointer)
     }
 
     [StructLayout(LayoutKind.Sequential)]
