@@ -40,9 +40,13 @@ namespace DevExpress.Dialogs.Core.Example {
 
                 using(var engine = new SearchEngine()) {
                     var results = engine.Search(folder, args[2]);
-                    string resultsName = null;
-                    if(results != null) NativeMethods.Shell.SHGetNameFromIDList(results.AbsolutePidl, SIGDN.DESKTOPABSOLUTEPARSING, out resultsName);
-                    Console.WriteLine(results == null ? "No search results folder" : "Search results: " + resultsName);
+                    if(results == null)
+                        Console.WriteLine("No search results folder");
+                    else {
+                        string resultsName;
+                        NativeMethods.Shell.SHGetNameFromIDList(results.AbsolutePidl, SIGDN.DESKTOPABSOLUTEPARSING, out resultsName);
+                        Console.WriteLine("Search results: " + resultsName);
+                    }
                 }
             }
         }
