@@ -45,13 +45,11 @@ namespace DevExpress.Dialogs.Core.Notifications {
                 long lEvent;
                 IntPtr hShellNotify = NativeMethods.Shell.SHChangeNotification_Lock(wParam, lParam, out pPIDLs, out lEvent);
                 if(hShellNotify == IntPtr.Zero) return null;
-                var pidl1 = IntPtr.Zero;
-                var pidl2 = IntPtr.Zero;
-                pidl1 = MarshalHelper.ReadIntPtr(pPIDLs, 0);
-                pidl2 = MarshalHelper.ReadIntPtr(pPIDLs, MarshalHelper.SizeOf(typeof(IntPtr)));
-                var co = listeners.Count;
+                var pidl1 = MarshalHelper.ReadIntPtr(pPIDLs, 0);
+                var pidl2 = MarshalHelper.ReadIntPtr(pPIDLs, MarshalHelper.SizeOf(typeof(IntPtr)));
+                var count = listeners.Count;
 
-                for(int i = 0; i < co; i++) {
+                for(int i = 0; i < count; i++) {
                     listeners[i].UpdateController.HandleMessage(lEvent, pidl1, pidl2);
                 }
                 return NativeMethods.Shell.SHChangeNotification_Unlock(hShellNotify) ? IntPtr.Zero : nullableIntPtr;
