@@ -81,9 +81,9 @@ namespace DevExpress.Dialogs.Core.Search
                 return false;
             }
 
-            ICondition mainContition = null;
+            ICondition mainCondition = null;
             IEntity entity = null;
-            hr = querySolution.GetQuery(out mainContition, ref entity);
+            hr = querySolution.GetQuery(out mainCondition, ref entity);
 
             if(hr != 0) {
                 MarshalHelper.ReleaseComObject(conditionFactory);
@@ -93,18 +93,18 @@ namespace DevExpress.Dialogs.Core.Search
             ICondition condition = null;
             var localTime = new SYSTEMTIME();
             NativeMethods.GetLocalTime(out localTime);
-            hr = querySolution.Resolve(mainContition, STRUCTURED_QUERY_RESOLVE_OPTION.SQRO_DONT_SPLIT_WORDS, ref localTime, out condition);
+            hr = querySolution.Resolve(mainCondition, STRUCTURED_QUERY_RESOLVE_OPTION.SQRO_DONT_SPLIT_WORDS, ref localTime, out condition);
 
             if(hr != 0) {
                 MarshalHelper.ReleaseComObject(conditionFactory);
                 MarshalHelper.ReleaseComObject(querySolution);
-                MarshalHelper.ReleaseComObject(mainContition);
+                MarshalHelper.ReleaseComObject(mainCondition);
                 return false;
             }
             hr = searchFactory.SetCondition(condition);
             MarshalHelper.ReleaseComObject(conditionFactory);
             MarshalHelper.ReleaseComObject(querySolution);
-            MarshalHelper.ReleaseComObject(mainContition);
+            MarshalHelper.ReleaseComObject(mainCondition);
             MarshalHelper.ReleaseComObject(condition);
 
             return hr == 0;
