@@ -22,34 +22,34 @@ namespace DevExpress.Dialogs.Core.View.Behaviors {
 
             var isWritePermissionSet = IsWritePermissionSet(fileName);
             if(isWritePermissionSet.HasValue && !isWritePermissionSet.Value) {
-                var desktop = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
-                var result = ShowMessageBox(string.Format(DialogsLocalizer.GetString(DialogsStringId.SaveFileDialogFolderWritePermissionMessage), fileName, System.IO.Path.GetFileName(desktop)), DialogCaption, MessageBoxButtons.YESNO, MessageBoxIcon.ICONEXCLAMATION);
+                var userProfile = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                var result = ShowMessageBox(string.Format(DialogsLocalizer.GetString(DialogsStringId.SaveFileDialogFolderWritePermissionMessage), fileName, System.IO.Path.GetFileName(userProfile)), DialogCaption, MessageBoxButtons.YESNO, MessageBoxIcon.ICONEXCLAMATION);
                 if(result == MessageBoxResult.Yes) {
-                    NavigationController.SetCurrentPath(desktop);
+                    NavigationController.SetCurrentPath(userProfile);
                     return new AcceptResultInfo(AcceptResult.Navigation, fileName);
                 }
                 return new AcceptResultInfo(AcceptResult.BadFileName, fileName);
             }
-            AcceptResult promtResult;
+            AcceptResult promptResult;
             if(!fileExists) {
-                promtResult = AcceptResult.Success;
+                promptResult = AcceptResult.Success;
                 if(CreatePrompt) {
                     var userResult = ShowMessageBox(string.Format(DialogsLocalizer.GetString(DialogsStringId.CreatePromptMessage), fileName), DialogsLocalizer.GetString(DialogsStringId.PromptMessagesCaption), MessageBoxButtons.YESNO, MessageBoxIcon.ICONEXCLAMATION);
-                    promtResult = userResult == MessageBoxResult.Yes ? AcceptResult.Success : AcceptResult.NotCreateFile;
+                    promptResult = userResult == MessageBoxResult.Yes ? AcceptResult.Success : AcceptResult.NotCreateFile;
                 }
             }
             else {
-                promtResult = AcceptResult.Success;
+                promptResult = AcceptResult.Success;
                 if(OverwritePrompt) {
                     var userResult = ShowMessageBox(string.Format(DialogsLocalizer.GetString(DialogsStringId.OverwritePromptMessage), fileName), DialogsLocalizer.GetString(DialogsStringId.PromptMessagesCaption), MessageBoxButtons.YESNO, MessageBoxIcon.ICONEXCLAMATION);
-                    promtResult = (userResult == MessageBoxResult.Yes) ? AcceptResult.Success : AcceptResult.NotOverwrite;
+                    promptResult = (userResult == MessageBoxResult.Yes) ? AcceptResult.Success : AcceptResult.NotOverwrite;
                 }
-                if(promtResult == AcceptResult.Success && (new System.IO.FileInfo(fileName).IsReadOnly)) {
+                if(promptResult == AcceptResult.Success && (new System.IO.FileInfo(fileName).IsReadOnly)) {
                     ShowWarningMessage(fileName, DialogsStringId.FileIsReadOnlyMessage);
                     return new AcceptResultInfo(AcceptResult.BadFileName, fileName);
                 }
             }
-            return new AcceptResultInfo(promtResult, fileName);
+            return new AcceptResultInfo(promptResult, fileName);
         }
         private static bool? IsWritePermissionSet(string filePath) {
             try {
