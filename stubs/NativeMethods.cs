@@ -133,7 +133,7 @@ namespace DevExpress.Dialogs.Core.Base {
             public static int SHGetIDListFromObject(IntPtr unknown, out IntPtr pidl) {
                 var shellItem = Marshal.GetObjectForIUnknown(unknown) as ShellItem;
                 pidl = shellItem == null ? IntPtr.Zero : Marshal.StringToCoTaskMemUni(shellItem.ParsingName);
-                return shellItem == null ? HResults.E_NOINTERFACE : 0;
+                return shellItem == null ? HResults.E_NOINTERFACE : HResults.S_OK;
             }
         }
     }
