@@ -1,4 +1,5 @@
 using DevExpress.Dialogs.Core.Base;
+using DevExpress.Dialogs.Core.Base.Enums;
 using DevExpress.Dialogs.Core.Base.Helpers;
 using DevExpress.Dialogs.Core.Base.Structures;
 using DevExpress.Dialogs.Core.Search;
@@ -15,7 +16,9 @@ namespace DevExpress.Dialogs.Core.Tests {
         public void SearchReturnsTheResultsFolderOfTheScopeAndQuery() {
             using(var engine = new SearchEngine()) {
                 var results = engine.Search(DialogsShellHelper.CreateShellFolder(NativeMethods.Shell.ILCreateFromPath(folderPath), IntPtr.Zero), "report 2024");
-                Assert.Equal("search-ms:query=System.Generic.String:report System.Generic.Integer:2024&crumb=location:" + folderPath, Marshal.PtrToStringUni(results.AbsolutePidl));
+                string resultsName;
+                NativeMethods.Shell.SHGetNameFromIDList(results.AbsolutePidl, SIGDN.DESKTOPABSOLUTEPARSING, out resultsName);
+                Assert.Equal("search-ms:query=System.Generic.String:report System.Generic.Integer:2024&crumb=location:" + folderPath, resultsName);
             }
         }
 
